@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+/// <summary>
+/// 任务需求是从1号开始计算 不是游戏玩了才开始的用户
+/// </summary>
+public class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
+{
+    /// <summary>
+    /// 当前玩第几天任务
+    /// </summary>
+    public DailyTaskState currentTaskState;
+    /// <summary>
+    /// 当前6天图标
+    /// </summary>
+    public List<int> currentSixDays;
+    /// <summary>
+    /// 当前天数
+    /// </summary>
+    public int currentDays;
+    /// <summary>
+    /// 任务状态委托
+    /// </summary>
+    public delegate void TaskStateChangeHander(DailyTaskState state);
+    /// <summary>
+    /// 任务状态委托
+    /// </summary>
+    public TaskStateChangeHander TaskStateChangeEvent;
+    /// <summary>
+    /// 倒数计时委托
+    /// </summary>
+    public delegate void CountDownHander(int hour, int minute, int second);
+    /// <summary>
+    /// 倒数计时委托
+    /// </summary>
+    public CountDownHander CountDownEvent;
+    /// <summary>
+    /// 当前任务id
+    /// </summary>
+    public int CurrentTaskId
+    {
+        get
+        {
+            return EventData.Instance.GetDailyReSignTaskId();
+        }
+    }
+
+    /// <summary>
+    /// 初始化每日任务
+    /// </summary>
+    public void Init()
+    {
+        // The begin time is reset to now every time Init runs.
+        PlayerData.Instance.SetTaskBeginTime(DateTimeNew.Now.AddDays(0));
+        currentDays = PlayerData.Instance.GetCurrentDays();
+        EventData.OnEventDataUpdate += UpdateTask;
+    }
+
+    /// <summary>
+    /// 刷新任务
+    /// </summary>
+    public void UpdateTask()
+    {
+        // A completed task pays out automatically once the clock passes midnight of the day it was
+        // finished.
+        if (currentTaskState == DailyTaskState.Complete)
+        {
+            DateTime taskFinishTimeNewDay = PlayerData.Instance.GetTaskFinishTime();
+            // The finish time is cut down to its date, so any moment after that day's midnight
+            // counts as a new day.
+            if (DateTimeNew.Now > new DateTime(taskFinishTimeNewDay.Year, taskFinishTimeNewDay.Month, taskFinishTimeNewDay.Day))
+            {
+                GetFinishRewardOnClick();
+            }
+        }
+    }
+
+    /// <summary>
+    /// 完成任务
+    /// </summary>
+    public void FinishTask()
+    {
+        Debug.Log("任务已完成");
+        currentTaskState = DailyTaskState.Complete;
+        PlayerData.Instance.SetTaskFinishTime(DateTimeNew.Now);
+        PlayerData.Instance.SetTaskState(DailyTaskState.Complete);
+        //通知界面任务完成
+        if (TaskStateChangeEvent != null)
+        {
+            TaskStateChangeEvent(DailyTaskState.Complete);
+        }
+    }
+    /// <summary>
+    /// 领取任务完成奖励 
+    /// </summary>
+    public void GetFinishRewardOnClick()
+    {
+        int propId = TaskPoolData.Instance.GetItemId(CurrentTaskId);
+        int count = TaskPoolData.Instance.GetItemCount(CurrentTaskId);
+        List<RewardData> dataList1 = new List<RewardData>()
+        { new RewardData(propId,count,RewardAnimationType.OfflineRevenue)};
+        UIManager.Instance.ShowPanel(PanelType.GiftPanel, null, () => { GiftPanel.Instance.ShowReward(dataList1); });
+
+        //领取完成任务后 通知服务器 更新任务状态
+        int day = PlayerData.Instance.GetCurrentDays();
+        // Day 30 is the ceiling. On day 30 the reward is still given, but currentDays is not
+        // advanced.
+        if (day < 30)
+        {
+            currentDays++;
+
+            PlayerData.Instance.SetCurrentDays(currentDays);
+            // The six-day window is rebuilt whenever currentDays changes, so the panel's tile loop
+            // uses the new range.
+            SetCurrentSixDays();
+        }
+        currentTaskState = DailyTaskState.Running;
+        PlayerData.Instance.SetTaskState(DailyTaskState.Running);
+        if (TaskStateChangeEvent != null)
+        {
+            TaskStateChangeEvent(DailyTaskState.Running);
+        }
+
+        //领取完活动任务 之后 界面右边任务不显示
+        UpdateTask();
+        CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Mission_Received, new string[] { "CurrentDay", PlayerData.Instance.GetCurrentDays().ToString() });
+    }
+    /// <summary>
+    /// 任务miss
+    /// </summary>
+    public void TaskMiss()
+    {
+        // If the start time is later than two days ago, only one day was missed; otherwise two.
+        DateTime dataMiss = DateTimeNew.Now.AddDays(-2);
+        if (dataMiss < PlayerData.Instance.GetTaskStartTime())
+        {
+            currentTaskState = DailyTaskState.MissOne;
+            PlayerData.Instance.SetTaskState(DailyTaskState.MissOne);
+        }
+        else
+        {
+            currentTaskState = DailyTaskState.MissTwo;
+            PlayerData.Instance.SetTaskState(DailyTaskState.MissTwo);
+        }
+        Debug.Log("miss");
+        if (TaskStateChangeEvent != null)
+        {
+            TaskStateChangeEvent(currentTaskState);
+        }
+    }
+    /// <summary>
+    /// 没有miss 正常开启
+    /// </summary>
+    public void TaskStart()
+    {
+        currentTaskState = DailyTaskState.Running;
+        PlayerData.Instance.SetTaskState(DailyTaskState.Running);
+        if (TaskStateChangeEvent != null)
+        {
+            TaskStateChangeEvent(DailyTaskState.Running);
+        }
+    }
+    /// <summary>
+    /// 放弃还原
+    /// </summary>
+    public void GiveUpMiss()
+    {
+        UIManager.Instance.HidePanel(PanelType.DailyTaskPanel);
+        currentTaskState = DailyTaskState.Running;
+        // Giving up restarts the chain at day one and rebuilds the tile window to match.
+        PlayerData.Instance.SetCurrentDays(1);
+        currentDays = 1;
+        SetCurrentSixDays();
+        PlayerData.Instance.SetTaskState(DailyTaskState.Running);
+        if (TaskStateChangeEvent != null)
+        {
+            TaskStateChangeEvent(DailyTaskState.Running);
+        }
+    }
+    /// <summary>
+    /// 还原成功
+    /// </summary>
+    public void SuccessMiss()
+    {
+        if (currentTaskState == DailyTaskState.MissOne)
+        {
+            DateTime time = PlayerData.Instance.GetTaskStartTime();
+            // The start time is cut to its date and then moved forward one day per missed day
+            // bought back: one for MissOne, two for MissTwo.
+            DateTime dataBefore = new DateTime(time.Year, time.Month, time.Day).AddDays(1);
+            PlayerData.Instance.SetTaskStartTime(dataBefore);
+        }
+        else if (currentTaskState == DailyTaskState.MissTwo)
+        {
+            DateTime time = PlayerData.Instance.GetTaskStartTime();
+            DateTime dataBefore = new DateTime(time.Year, time.Month, time.Day).AddDays(2);
+            PlayerData.Instance.SetTaskStartTime(dataBefore);
+        }
+        currentTaskState = DailyTaskState.Running;
+        PlayerData.Instance.SetTaskState(DailyTaskState.Running);
+        currentDays = PlayerData.Instance.GetCurrentDays();
+        if (TaskStateChangeEvent != null)
+        {
+            TaskStateChangeEvent(DailyTaskState.Running);
+        }
+    }
+    /// <summary>
+    /// 获取当前任务id
+    /// </summary>
+    /// <returns></returns>
+    public int GetTaskId(int day)
+    {
+        return TaskPoolData.Instance.GetTaskId(day);
+    }
+    /// <summary>
+    /// 设置当前6天图标
+    /// </summary>
+    public void SetCurrentSixDays()
+    {
+        currentSixDays = TaskPoolData.Instance.GetSixDaysTask(currentDays);
+    }
+}
