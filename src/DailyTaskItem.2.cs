@@ -3,7 +3,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 每日任务砖块显示
 /// </summary>
-public class DailyTaskItem : MonoBehaviour
+public partial class DailyTaskItem : MonoBehaviour
 {
     /// <summary>
     /// 背景图
@@ -58,6 +58,7 @@ public class DailyTaskItem : MonoBehaviour
         currentState = state;
         this.day = day;
         UpdateItem();
+        InitAward(day, state);
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class DailyTaskItem : MonoBehaviour {
+public partial class DailyTaskItem : MonoBehaviour {
 
     public Text titleText;
     public GameObject missObj;
@@ -14,7 +14,7 @@ public class DailyTaskItem : MonoBehaviour {
 	/// Shows one reward card for day id; only Complete grants props, so re-initialising a Complete
 	/// card grants its rewards again.
 	/// </summary>
-	public void Init(int id, DailyTaskItemState state)
+	private void InitAward(int id, DailyTaskItemState state)
     {
         titleText.transform.parent.gameObject.SetActive(true);
         titleText.text = "第" + id + "天";
@@ -22,7 +22,7 @@ public class DailyTaskItem : MonoBehaviour {
         int[] countArray = DailyTaskData.Instance.GetAwardCount(id);
         int[] typeArray = DailyTaskData.Instance.GetAwardType(id);
         int length = countArray.Length;
-        if (state == DailyTaskItemState.Future)
+        if (state == DailyTaskItemState.Normal)
         {
 
             missObj.SetActive(false);

@@ -4,54 +4,15 @@ using UnityEngine;
 /// <summary>
 /// 任务需求是从1号开始计算 不是游戏玩了才开始的用户
 /// </summary>
-public class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
+public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
 {
-    /// <summary>
-    /// 当前玩第几天任务
-    /// </summary>
-    public DailyTaskState currentTaskState;
-    /// <summary>
-    /// 当前6天图标
-    /// </summary>
-    public List<int> currentSixDays;
-    /// <summary>
-    /// 当前天数
-    /// </summary>
-    public int currentDays;
-    /// <summary>
-    /// 任务状态委托
-    /// </summary>
-    public delegate void TaskStateChangeHander(DailyTaskState state);
-    /// <summary>
-    /// 任务状态委托
-    /// </summary>
-    public TaskStateChangeHander TaskStateChangeEvent;
-    /// <summary>
-    /// 倒数计时委托
-    /// </summary>
-    public delegate void CountDownHander(int hour, int minute, int second);
-    /// <summary>
-    /// 倒数计时委托
-    /// </summary>
-    public CountDownHander CountDownEvent;
-    /// <summary>
-    /// 当前任务id
-    /// </summary>
-    public int CurrentTaskId
-    {
-        get
-        {
-            return EventData.Instance.GetDailyReSignTaskId();
-        }
-    }
-
     /// <summary>
     /// 初始化每日任务
     /// </summary>
     public void Init()
     {
         // The begin time is reset to now every time Init runs.
-        PlayerData.Instance.SetTaskBeginTime(DateTimeNew.Now.AddDays(0));
+        PlayerData.Instance.SetTaskStartTime(DateTimeNew.Now.AddDays(0));
         currentDays = PlayerData.Instance.GetCurrentDays();
         EventData.OnEventDataUpdate += UpdateTask;
     }
@@ -161,62 +122,27 @@ public class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
         }
     }
     /// <summary>
-    /// 放弃还原
-    /// </summary>
-    public void GiveUpMiss()
-    {
-        UIManager.Instance.HidePanel(PanelType.DailyTaskPanel);
-        currentTaskState = DailyTaskState.Running;
-        // Giving up restarts the chain at day one and rebuilds the tile window to match.
-        PlayerData.Instance.SetCurrentDays(1);
-        currentDays = 1;
-        SetCurrentSixDays();
-        PlayerData.Instance.SetTaskState(DailyTaskState.Running);
-        if (TaskStateChangeEvent != null)
-        {
-            TaskStateChangeEvent(DailyTaskState.Running);
-        }
-    }
-    /// <summary>
-    /// 还原成功
-    /// </summary>
-    public void SuccessMiss()
-    {
-        if (currentTaskState == DailyTaskState.MissOne)
-        {
-            DateTime time = PlayerData.Instance.GetTaskStartTime();
-            // The start time is cut to its date and then moved forward one day per missed day
-            // bought back: one for MissOne, two for MissTwo.
-            DateTime dataBefore = new DateTime(time.Year, time.Month, time.Day).AddDays(1);
-            PlayerData.Instance.SetTaskStartTime(dataBefore);
-        }
-        else if (currentTaskState == DailyTaskState.MissTwo)
-        {
-            DateTime time = PlayerData.Instance.GetTaskStartTime();
-            DateTime dataBefore = new DateTime(time.Year, time.Month, time.Day).AddDays(2);
-            PlayerData.Instance.SetTaskStartTime(dataBefore);
-        }
-        currentTaskState = DailyTaskState.Running;
-        PlayerData.Instance.SetTaskState(DailyTaskState.Running);
-        currentDays = PlayerData.Instance.GetCurrentDays();
-        if (TaskStateChangeEvent != null)
-        {
-            TaskStateChangeEvent(DailyTaskState.Running);
-        }
-    }
-    /// <summary>
     /// 获取当前任务id
     /// </summary>
     /// <returns></returns>
     public int GetTaskId(int day)
     {
-        return TaskPoolData.Instance.GetTaskId(day);
+        return DailyTaskData.Instance.GetTaskId(day);
     }
     /// <summary>
     /// 设置当前6天图标
     /// </summary>
     public void SetCurrentSixDays()
     {
-        currentSixDays = TaskPoolData.Instance.GetSixDaysTask(currentDays);
+        // A window whose five days would reach day 15 or 30 ends on that day, as in UpdateNextDay.
+        int lastDay = currentDays <= 15 ? 15 : signTotalDays;
+        if (currentDays + 4 >= lastDay)
+        {
+            UpdateDays(lastDay, false);
+        }
+        else
+        {
+            UpdateDays(currentDays);
+        }
     }
 }

@@ -7,7 +7,7 @@ using System;
 /// Drives the 30-day streak: picks the day's task, advances or resets days from the stored last
 /// date, and runs the midnight countdown.
 /// </summary>
-public class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
+public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
 {
 
     /// <summary>
@@ -43,11 +43,6 @@ public class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     private string lastDate;
 
     private List<int> currentTaskIds = new List<int>();
-
-    public void Init()
-    {
-
-    }
 
     /// <summary>
     /// Counts down to local midnight, raising CountDownEvent every frame, then calls CreateTask to
@@ -156,13 +151,6 @@ public class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
         }
 
         UpdateDays(currentDays);
-    }
-
-    public void UpdateTask()
-    {
-        currentTaskIds = RandomGenerationTask(6);
-
-        PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
     }
 
     /// <summary>
@@ -453,6 +441,7 @@ public class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     /// </summary>
     public void GiveUpMiss()
     {
+        UIManager.Instance.HidePanel(PanelType.DailyTaskPanel);
         ResetToFirstDay();
 
         curentTaskId = currentTaskIds[currentDays - currentSixDays[0]];

@@ -1,4 +1,16 @@
 /// <summary>
+/// 任务类型
+/// </summary>
+public enum TaskType
+{
+    Score,
+    ClearBrick,
+    PlayGame,
+    UseHammer,
+    UseBomb,
+}
+
+/// <summary>
 /// Row accessor for the "TaskPoolData" table; ids run 1 to 20 to match the pool the manager draws
 /// from.
 /// </summary>
@@ -32,5 +44,15 @@ public class TaskPoolData : IData<TaskPoolData>
     public string GetTaskIcon(int id)
     {
         return GetProperty("TaskIcon", id);
+    }
+
+    public int GetItemId(int id)
+    {
+        return int.Parse(GetProperty("ItemId", id));
+    }
+
+    public int GetItemCount(int id)
+    {
+        return int.Parse(GetProperty("ItemCount", id));
     }
 }
