@@ -193,8 +193,8 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
         int oldDayCount = PlayerData.Instance.GetCurrentDays();
         DailyTaskState oldTaskState = PlayerData.Instance.GetTaskState();
 
-        // Finishing day 30 without completing it restarts the streak.
-        if (oldDayCount >= signTotalDays && oldTaskState != DailyTaskState.Complete)
+        // Moving past day 30 restarts the streak.
+        if (oldDayCount >= signTotalDays)
         {
             ResetToFirstDay();
             return;
@@ -242,6 +242,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
                     if(oldTaskState!= DailyTaskState.Complete)
                     {
                         ResetToFirstDay();
+                        return;
                     }
                     else
                     {
@@ -249,35 +250,36 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
                         currentTaskIds = RandomGenerationTask(6);
                         PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
                     }
-                    return;
                 }
-                UpdateDays(15, false);
-
-                List<int> newTaskIds = RandomGenerationTask(15 - currentDays);
-
-                for (int i = 0; i < 6; i++)
+                else
                 {
-                    if (i + newTaskIds.Count < 6)
-                    {
-                        currentTaskIds[i] = currentTaskIds[i + newTaskIds.Count];
-                    }
-                    else
-                    {
-                        currentTaskIds[i] = newTaskIds[i + newTaskIds.Count - 6];
-                    }
-                }
+                    UpdateDays(15, false);
 
-                PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
+                    List<int> newTaskIds = RandomGenerationTask(15 - currentDays);
+
+                    for (int i = 0; i < 6; i++)
+                    {
+                        if (i + newTaskIds.Count < 6)
+                        {
+                            currentTaskIds[i] = currentTaskIds[i + newTaskIds.Count];
+                        }
+                        else
+                        {
+                            currentTaskIds[i] = newTaskIds[i + newTaskIds.Count - 6];
+                        }
+                    }
+
+                    PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
+                }
             }
             else
             {
                 UpdateDays(currentDays-1);
 
                 List<int> newTaskIds = RandomGenerationTask(3);
-                // Every new id goes to slot 6 - Count, so each iteration overwrites the same slot.
                 for (int i = 0; i < newTaskIds.Count; i++)
                 {
-                    currentTaskIds[6 - newTaskIds.Count] = newTaskIds[i];
+                    currentTaskIds[6 - newTaskIds.Count + i] = newTaskIds[i];
                 }
                 PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
             }
@@ -356,6 +358,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
                     if (oldTaskState != DailyTaskState.Complete)
                     {
                         ResetToFirstDay();
+                        return;
                     }
                     else
                     {
@@ -363,25 +366,27 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
                         currentTaskIds = RandomGenerationTask(6);
                         PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
                     }
-                    return;
                 }
-                UpdateDays(15, false);
-
-                List<int> newTaskIds = RandomGenerationTask(15 - currentDays);
-
-                for (int i = 0; i < 6; i++)
+                else
                 {
-                    if (i + newTaskIds.Count < 6)
-                    {
-                        currentTaskIds[i] = currentTaskIds[i + newTaskIds.Count];
-                    }
-                    else
-                    {
-                        currentTaskIds[i] = newTaskIds[i + newTaskIds.Count - 6];
-                    }
-                }
+                    UpdateDays(15, false);
 
-                PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
+                    List<int> newTaskIds = RandomGenerationTask(15 - currentDays);
+
+                    for (int i = 0; i < 6; i++)
+                    {
+                        if (i + newTaskIds.Count < 6)
+                        {
+                            currentTaskIds[i] = currentTaskIds[i + newTaskIds.Count];
+                        }
+                        else
+                        {
+                            currentTaskIds[i] = newTaskIds[i + newTaskIds.Count - 6];
+                        }
+                    }
+
+                    PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
+                }
             }
             else
             {
@@ -390,7 +395,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
                 List<int> newTaskIds = RandomGenerationTask(3);
                 for (int i = 0; i < newTaskIds.Count; i++)
                 {
-                    currentTaskIds[6 - newTaskIds.Count] = newTaskIds[i];
+                    currentTaskIds[6 - newTaskIds.Count + i] = newTaskIds[i];
                 }
                 PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
             }
@@ -464,6 +469,10 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
         if(currentTaskState== DailyTaskState.MissOne|| currentTaskState == DailyTaskState.MissTwo)
         {
             return;
+        }
+        if (type == currentTaskType)
+        {
+            PlayerData.Instance.SetCurrentTaskCompleteCount(amount);
         }
         // The stored state, not the field, guards against completing the same day twice.
         if (type ==currentTaskType&& amount>=currentTaskTargetAmount && PlayerData.Instance.GetTaskState()!= DailyTaskState.Complete)

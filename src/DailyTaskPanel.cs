@@ -490,8 +490,9 @@ public class DailyTaskPanel : PanelBase
             }
             taskDetailObj.SetActive(true);
             missDetailObj.SetActive(false);
-            // The tiles are marked complete locally first, then the manager moves the start time
-            // and switches back to Running.
+            // The tiles are marked complete locally first, then the keys are taken and the manager
+            // stores the day and switches back to Running.
+            PlayerData.Instance.AddPropNum(PropType.Key, -costKeyCount);
             DailyTaskManager.Instance.SuccessMiss();
             CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Mission_Continue, new string[] { "CurrentDay", PlayerData.Instance.GetCurrentDays().ToString() });
         }
