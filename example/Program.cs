@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// Starts the game's scene, then reads one command a line from standard input and prints what the
@@ -21,5 +22,7 @@ public static class Program
             host.Run(line);
             Console.Write(host.Screen());
         }
+        // The engine writes the player's prefs when the application quits.
+        PlayerPrefs.Save();
     }
 }

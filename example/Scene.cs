@@ -27,6 +27,7 @@ public static class Scene
         daily.supperRewardTitleText = AddText(panel, "SupperRewardTitle", "");
         daily.supperRewardText = AddText(panel, "SupperRewardText", "超级大奖");
         daily.supperRewardConplete = AddText(panel, "SupperRewardComplete", "宝箱可领取").gameObject;
+        daily.supperRewardConplete.SetActive(false);
         daily.supperRewardPs01 = Add(panel, "SupperRewardPs01").AddComponent<ParticleSystem>();
         daily.supperRewardPs02 = Add(panel, "SupperRewardPs02").AddComponent<ParticleSystem>();
         daily.taskDetailObj = Add(panel, "TaskDetail");
