@@ -55,10 +55,11 @@ public partial class DailyTaskItem : MonoBehaviour
     /// <param name="state"></param>
     public void Init(int day, DailyTaskItemState state)
     {
+        // The awards come first, while currentState and day still hold the tile's last showing.
+        InitAward(day, state);
         currentState = state;
         this.day = day;
         UpdateItem();
-        InitAward(day, state);
     }
 
     /// <summary>

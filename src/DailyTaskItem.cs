@@ -11,8 +11,8 @@ public partial class DailyTaskItem : MonoBehaviour {
     public Image[] imageArray;
 
 	/// <summary>
-	/// Shows one reward card for day id; only Complete grants props, so re-initialising a Complete
-	/// card grants its rewards again.
+	/// Shows one reward card for day id; props are granted once, when the tile of that day turns
+	/// Complete, so re-initialising a Complete card grants nothing.
 	/// </summary>
 	private void InitAward(int id, DailyTaskItemState state)
     {
@@ -65,9 +65,13 @@ public partial class DailyTaskItem : MonoBehaviour {
         {
             missObj.SetActive(false);
             completeObj.SetActive(true);
-            for (int i = 0; i < length; i++)
+            // Only a tile of the same day that was not Complete yet grants its props.
+            if (day == id && currentState != DailyTaskItemState.Complete)
             {
-                PlayerData.Instance.AddPropNum(PropTypeData.Instance.GetPropType(typeArray[i]), countArray[i]);
+                for (int i = 0; i < length; i++)
+                {
+                    PlayerData.Instance.AddPropNum(PropTypeData.Instance.GetPropType(typeArray[i]), countArray[i]);
+                }
             }
             imageArray[0].transform.parent.gameObject.SetActive(false);
 

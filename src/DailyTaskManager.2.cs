@@ -27,9 +27,9 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
         if (currentTaskState == DailyTaskState.Complete)
         {
             DateTime taskFinishTimeNewDay = PlayerData.Instance.GetTaskFinishTime();
-            // The finish time is cut down to its date, so any moment after that day's midnight
-            // counts as a new day.
-            if (DateTimeNew.Now > new DateTime(taskFinishTimeNewDay.Year, taskFinishTimeNewDay.Month, taskFinishTimeNewDay.Day))
+            // The finish time is cut down to its date and moved one day on, so only a moment after
+            // the midnight that ends that day counts as a new day.
+            if (DateTimeNew.Now > new DateTime(taskFinishTimeNewDay.Year, taskFinishTimeNewDay.Month, taskFinishTimeNewDay.Day).AddDays(1))
             {
                 GetFinishRewardOnClick();
             }

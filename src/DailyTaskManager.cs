@@ -73,7 +73,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     }
 
     /// <summary>
-    /// Chooses how to advance from the gap since the stored last date: none, over 1 day, over 2
+    /// Chooses how to advance from the calendar days since the stored last date: none, 1 day, 2
     /// days, or 3 or more which resets.
     /// </summary>
     public void CreateTask()
@@ -86,20 +86,19 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
             ResetToFirstDay();
 
         }
-        else if((DateTime.Now-DateTime.Parse(lastDate)).TotalDays>=3)
+        else if((DateTime.Now.Date-DateTime.Parse(lastDate).Date).TotalDays>=3)
         {
             Debug.Log("重置到第一天");
-            ResetToFirstDay();
-
-            // Reads the stored day after ResetToFirstDay has written 1, so the reported value is
-            // the reset day.
+            // Reads the stored day before ResetToFirstDay writes 1, so the reported value is the
+            // day at which the streak broke.
             CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Mission_Break,new string[] { "CurrentDay" , PlayerData.Instance.GetCurrentDays().ToString() });
+            ResetToFirstDay();
         }
-        else if ((DateTime.Now - DateTime.Parse(lastDate)).TotalDays > 2)
+        else if ((DateTime.Now.Date - DateTime.Parse(lastDate).Date).TotalDays >= 2)
         {
                 UpdateNextTwoDay();
         }
-        else if ((DateTime.Now - DateTime.Parse(lastDate)).TotalDays > 1)
+        else if ((DateTime.Now.Date - DateTime.Parse(lastDate).Date).TotalDays >= 1)
         {
             UpdateNextDay();
         }
@@ -215,18 +214,19 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
                 UpdateDays(signTotalDays, false);
 
                 // Draws one id per day left before 30 and shifts the kept ids left so the new ones
-                // fill the tail; e.g. day 27 draws 3, keeping ids 3..5 as slots 0..2.
+                // fill the days up to 29; e.g. day 27 draws 3, keeping ids 3 and 4 as slots 0 and 1,
+                // and the milestone's id stays in slot 5.
                 List<int> newTaskIds= RandomGenerationTask(signTotalDays-currentDays);
 
-                for(int i = 0; i < 6; i++)
+                for(int i = 0; i < 5; i++)
                 {
-                    if(i+newTaskIds.Count < 6)
+                    if(i+newTaskIds.Count < 5)
                     {
                         currentTaskIds[i] = currentTaskIds[i + newTaskIds.Count];
                     }
                     else
                     {
-                        currentTaskIds[i] = newTaskIds[i+newTaskIds.Count-6];
+                        currentTaskIds[i] = newTaskIds[i+newTaskIds.Count-5];
                     }
                 }
 
@@ -257,15 +257,15 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
 
                     List<int> newTaskIds = RandomGenerationTask(15 - currentDays);
 
-                    for (int i = 0; i < 6; i++)
+                    for (int i = 0; i < 5; i++)
                     {
-                        if (i + newTaskIds.Count < 6)
+                        if (i + newTaskIds.Count < 5)
                         {
                             currentTaskIds[i] = currentTaskIds[i + newTaskIds.Count];
                         }
                         else
                         {
-                            currentTaskIds[i] = newTaskIds[i + newTaskIds.Count - 6];
+                            currentTaskIds[i] = newTaskIds[i + newTaskIds.Count - 5];
                         }
                     }
 
@@ -276,10 +276,13 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
             {
                 UpdateDays(currentDays-1);
 
-                List<int> newTaskIds = RandomGenerationTask(3);
+                // Yesterday's id moves to slot 0 and the four days after it get new ids; the
+                // milestone's id stays in slot 5.
+                List<int> newTaskIds = RandomGenerationTask(4);
+                currentTaskIds[0] = currentTaskIds[4];
                 for (int i = 0; i < newTaskIds.Count; i++)
                 {
-                    currentTaskIds[6 - newTaskIds.Count + i] = newTaskIds[i];
+                    currentTaskIds[5 - newTaskIds.Count + i] = newTaskIds[i];
                 }
                 PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
             }
@@ -336,15 +339,15 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
 
                 List<int> newTaskIds = RandomGenerationTask(signTotalDays - currentDays);
 
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < 5; i++)
                 {
-                    if (i + newTaskIds.Count < 6)
+                    if (i + newTaskIds.Count < 5)
                     {
                         currentTaskIds[i] = currentTaskIds[i + newTaskIds.Count];
                     }
                     else
                     {
-                        currentTaskIds[i] = newTaskIds[i + newTaskIds.Count - 6];
+                        currentTaskIds[i] = newTaskIds[i + newTaskIds.Count - 5];
                     }
                 }
 
@@ -373,15 +376,15 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
 
                     List<int> newTaskIds = RandomGenerationTask(15 - currentDays);
 
-                    for (int i = 0; i < 6; i++)
+                    for (int i = 0; i < 5; i++)
                     {
-                        if (i + newTaskIds.Count < 6)
+                        if (i + newTaskIds.Count < 5)
                         {
                             currentTaskIds[i] = currentTaskIds[i + newTaskIds.Count];
                         }
                         else
                         {
-                            currentTaskIds[i] = newTaskIds[i + newTaskIds.Count - 6];
+                            currentTaskIds[i] = newTaskIds[i + newTaskIds.Count - 5];
                         }
                     }
 
@@ -395,7 +398,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
                 List<int> newTaskIds = RandomGenerationTask(3);
                 for (int i = 0; i < newTaskIds.Count; i++)
                 {
-                    currentTaskIds[6 - newTaskIds.Count + i] = newTaskIds[i];
+                    currentTaskIds[5 - newTaskIds.Count + i] = newTaskIds[i];
                 }
                 PlayerData.Instance.SetCurrentSixTaskId(currentTaskIds);
             }
@@ -457,6 +460,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
 
         PlayerData.Instance.SaveData();
 
+        StopCoroutine("IEnumerator");
         StartCoroutine("IEnumerator");
     }
 

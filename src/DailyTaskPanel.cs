@@ -377,6 +377,7 @@ public class DailyTaskPanel : PanelBase
             {
                 taskItemArray[i - days[0]].Init(i, DailyTaskItemState.Current);
                 //指引位置
+                particle.gameObject.SetActive(true);
                 particle.transform.SetParent(taskItemArray[i - days[0]].transform);
                 particle.transform.localPosition = Vector3.zero;
                 particle.transform.localScale = Vector3.one;

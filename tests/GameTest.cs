@@ -41,9 +41,10 @@ public abstract class GameTest
     }
 
     /// <summary>
-    /// A save on that day and state, last played daysAgo, with the window given and task ids 1-6.
+    /// A save on that day and state, last played daysAgo calendar days back, with the window given
+    /// and task ids 1-6.
     /// </summary>
-    protected static void Save(int day, DailyTaskState state, double daysAgo, params int[] window)
+    protected static void Save(int day, DailyTaskState state, int daysAgo, params int[] window)
     {
         PlayerData.Instance.SetCurrentDays(day);
         PlayerData.Instance.SetTaskState(state);

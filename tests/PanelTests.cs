@@ -23,7 +23,7 @@ public class PanelTests : GameTest
     [Fact]
     public void OpenPanelShowsTilesTaskAndChestTitle()
     {
-        Save(17, DailyTaskState.Running, 0.5, 16, 17, 18, 19, 20, 30);
+        Save(17, DailyTaskState.Running, 0, 16, 17, 18, 19, 20, 30);
         Start().Run("UIManager.ShowPanel DailyTaskPanel");
 
         DailyTaskItem[] tiles = Panel.taskItemArray;
@@ -44,8 +44,9 @@ public class PanelTests : GameTest
     [Fact]
     public void CheckCompletesOnlyTodaysTypeAtItsTarget()
     {
-        Save(1, DailyTaskState.Running, 0.5, 1, 2, 3, 4, 5, 15);
+        Save(1, DailyTaskState.Running, 0, 1, 2, 3, 4, 5, 15);
         Host host = Start();
+        int coins = PlayerData.Instance.GetPropNum(PropType.Coin);
         host.Run("DailyTaskManager.Check ClearBrick 5000");
         host.Run("DailyTaskManager.Check Score 999");
         host.Run("UIManager.ShowPanel DailyTaskPanel");
@@ -58,12 +59,17 @@ public class PanelTests : GameTest
         Assert.True(IconItemShowManager.Instance.taskCompleteTip.activeSelf);
         Assert.Contains("[audio] Sound/NewRecord", log.ToString());
         Assert.Contains("[event] Mission_Complete CurrentDay 1", log.ToString());
+
+        // Day 1's tile grants its 60 coins when it turns Complete, not again at the next showing.
+        host.Run("DailyTaskPanel.Back");
+        host.Run("UIManager.ShowPanel DailyTaskPanel");
+        Assert.Equal(coins + 60, PlayerData.Instance.GetPropNum(PropType.Coin));
     }
 
     [Fact]
     public void ChestOfDayFifteenOpensOnce()
     {
-        Save(15, DailyTaskState.Complete, 0.5, 10, 11, 12, 13, 14, 15);
+        Save(15, DailyTaskState.Complete, 0, 10, 11, 12, 13, 14, 15);
         Host host = Start();
         host.Run("UIManager.ShowPanel DailyTaskPanel");
         Assert.Equal(SupperRewardState.CanGet, PlayerData.Instance.GetRewardJewelTreasureState());
@@ -82,7 +88,7 @@ public class PanelTests : GameTest
     [Fact]
     public void MakeUpOneDayTakesFiveKeysAndMarksTheMissedTileDone()
     {
-        Save(2, DailyTaskState.Running, 1.5, 1, 2, 3, 4, 5, 15);
+        Save(2, DailyTaskState.Running, 1, 1, 2, 3, 4, 5, 15);
         PlayerData.Instance.AddPropNum(PropType.Key, 5);
         Host host = Start();
         host.Run("UIManager.ShowPanel DailyTaskPanel");
@@ -100,7 +106,7 @@ public class PanelTests : GameTest
     [Fact]
     public void MakeUpWithTooFewKeysShowsTheKeyPack()
     {
-        Save(17, DailyTaskState.Running, 2.5, 16, 17, 18, 19, 20, 30);
+        Save(17, DailyTaskState.Running, 2, 16, 17, 18, 19, 20, 30);
         Host host = Start();
         host.Run("UIManager.ShowPanel DailyTaskPanel");
         Assert.Equal("20", Panel.costKeyText.text);
@@ -115,7 +121,7 @@ public class PanelTests : GameTest
     [Fact]
     public void GiveUpHidesPanelAndRestartsAtDayOneWithNewTasks()
     {
-        Save(7, DailyTaskState.Running, 1.5, 5, 6, 7, 8, 9, 15);
+        Save(7, DailyTaskState.Running, 1, 5, 6, 7, 8, 9, 15);
         Host host = Start();
         host.Run("UIManager.ShowPanel DailyTaskPanel");
 
@@ -131,7 +137,7 @@ public class PanelTests : GameTest
     [Fact]
     public void ClaimShowsTheGiftAndMovesToTheNextDay()
     {
-        Save(4, DailyTaskState.Complete, 0.5, 1, 2, 3, 4, 5, 15);
+        Save(4, DailyTaskState.Complete, 0, 1, 2, 3, 4, 5, 15);
         Host host = Start();
         int keys = PlayerData.Instance.GetPropNum(PropType.Key);
         host.Run("DailyTaskManager.GetFinishRewardOnClick");
@@ -148,17 +154,22 @@ public class PanelTests : GameTest
     [Fact]
     public void ClaimOnDayThirtyStaysOnDayThirty()
     {
-        Save(30, DailyTaskState.Complete, 0.5, 25, 26, 27, 28, 29, 30);
+        Save(30, DailyTaskState.Complete, 0, 25, 26, 27, 28, 29, 30);
         Start().Run("DailyTaskManager.GetFinishRewardOnClick");
 
         Assert.Equal(30, PlayerData.Instance.GetCurrentDays());
     }
 
     [Fact]
-    public void EventDataUpdateClaimsACompleteTaskByItself()
+    public void EventDataUpdateClaimsACompleteTaskAfterItsDayEnds()
     {
-        Save(4, DailyTaskState.Complete, 0.5, 1, 2, 3, 4, 5, 15);
+        Save(4, DailyTaskState.Complete, 0, 1, 2, 3, 4, 5, 15);
         Host host = Start();
+        host.Run("EventData.ReceiveEventData");
+        Assert.Equal(4, PlayerData.Instance.GetCurrentDays());
+        Assert.False(GiftPanel.Instance.gameObject.activeSelf);
+
+        PlayerData.Instance.SetTaskFinishTime(DateTime.Today.AddSeconds(-1));
         host.Run("EventData.ReceiveEventData");
 
         Assert.Equal(5, PlayerData.Instance.GetCurrentDays());
@@ -168,7 +179,7 @@ public class PanelTests : GameTest
     [Fact]
     public void FinishMissAndStartSetTheStateAndTellThePanel()
     {
-        Save(3, DailyTaskState.Running, 0.5, 1, 2, 3, 4, 5, 15);
+        Save(3, DailyTaskState.Running, 0, 1, 2, 3, 4, 5, 15);
         Host host = Start();
         host.Run("UIManager.ShowPanel DailyTaskPanel");
 

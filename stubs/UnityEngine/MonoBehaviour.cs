@@ -8,6 +8,7 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         private static readonly List<KeyValuePair<MonoBehaviour, IEnumerator>> coroutines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
+        private static readonly Dictionary<IEnumerator, string> names = new Dictionary<IEnumerator, string>();
 
         /// <summary>
         /// Runs the named IEnumerator method up to its first yield, then one step each frame.
@@ -19,7 +20,16 @@ namespace UnityEngine
             if (routine.MoveNext())
             {
                 coroutines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(this, routine));
+                names[routine] = methodName;
             }
+        }
+
+        /// <summary>
+        /// Stops every coroutine of this behaviour that was started under that name.
+        /// </summary>
+        public void StopCoroutine(string methodName)
+        {
+            coroutines.RemoveAll(c => c.Key == this && names[c.Value] == methodName);
         }
 
         /// <summary>
