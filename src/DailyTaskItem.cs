@@ -1,81 +1,116 @@
 using UnityEngine;
 using UnityEngine.UI;
-
-public partial class DailyTaskItem : MonoBehaviour {
-
-    public Text titleText;
-    public GameObject missObj;
-    public GameObject completeObj;
-
-    public Text[] textArray;
-    public Image[] imageArray;
-
-	/// <summary>
-	/// Shows one reward card for day id; props are granted once, when the tile of that day turns
-	/// Complete, so re-initialising a Complete card grants nothing.
-	/// </summary>
-	private void InitAward(int id, DailyTaskItemState state)
+/// <summary>
+/// 每日任务砖块显示
+/// </summary>
+public partial class DailyTaskItem : MonoBehaviour
+{
+    /// <summary>
+    /// 背景图
+    /// </summary>
+    public Image bgImage;
+    /// <summary>
+    /// 比如 完成图片bg
+    /// </summary>
+    public UnityEngine.Sprite[] bgSprites;
+    /// <summary>
+    /// 任务目标图片
+    /// </summary>
+    public Image iconTargetImage;
+    /// <summary>
+    /// 比如完成默认图片
+    /// </summary>
+    public UnityEngine.Sprite[] iconSprites;
+    /// <summary>
+    /// 任务完成图标
+    /// </summary>
+    public Image completeImage;
+    /// <summary>
+    /// 比如完成图片
+    /// </summary>
+    public UnityEngine.Sprite[] completeSprites;
+    /// <summary>
+    /// 特效
+    /// </summary>
+    public ParticleSystem particle;
+    /// <summary>
+    /// 文本
+    /// </summary>
+    public Text describeText;
+    /// <summary>
+    /// 天数Text
+    /// </summary>
+    public Text dayText;
+    /// <summary>
+    /// 当前任务状态
+    /// </summary>
+    private DailyTaskItemState currentState = DailyTaskItemState.Normal;
+    /// <summary>
+    /// 当前任务天数
+    /// </summary>
+    private int day;
+    /// <summary>
+    /// 初始化砖块
+    /// </summary>
+    /// <param name="state"></param>
+    public void Init(int day, DailyTaskItemState state)
     {
-        titleText.transform.parent.gameObject.SetActive(true);
-        titleText.text = "第" + id + "天";
+        // The awards come first, while currentState and day still hold the tile's last showing.
+        InitAward(day, state);
+        currentState = state;
+        this.day = day;
+        UpdateItem();
+    }
 
-        int[] countArray = DailyTaskData.Instance.GetAwardCount(id);
-        int[] typeArray = DailyTaskData.Instance.GetAwardType(id);
-        int length = countArray.Length;
-        if (state == DailyTaskItemState.Normal)
+    /// <summary>
+    /// 更新砖块UI显示
+    /// </summary>
+    public void UpdateItem()
+    {
+        // The tile's own particle is turned off first; only the Current case turns it on again.
+        if (particle.gameObject.activeInHierarchy)
         {
-
-            missObj.SetActive(false);
-            completeObj.SetActive(false);
-
-            // Assumes textArray and imageArray have at least as many slots as the day has awards,
-            // otherwise indexing throws.
-            for(int i=0;i<length;i++)
-            {
-                textArray[i].text = countArray[i].ToString();
-                imageArray[i].sprite = SpriteManager.Instance.GetSpriteByName(PropTypeData.Instance.GetPropIconName(typeArray[i]));
-
-                imageArray[i].transform.parent.gameObject.SetActive(true);
-            }
+            particle.gameObject.SetActive(false);
         }
-        else if (state == DailyTaskItemState.Current)
+        // Shows the day within its 15-day stage, e.g. day 17 gives 17 - 1*15 = 2, and day 15 stays
+        // 15.
+        dayText.text = "第" + (day - (int)((day - 1) / 15) * 15) + "天";
+        switch (currentState)
         {
-            missObj.SetActive(false);
-            completeObj.SetActive(false);
-
-            for (int i = 0; i < length; i++)
-            {
-                textArray[i].text = countArray[i].ToString();
-                imageArray[i].sprite = SpriteManager.Instance.GetSpriteByName(PropTypeData.Instance.GetPropIconName(typeArray[i]));
-
-                imageArray[i].transform.parent.gameObject.SetActive(true);
-            }
-        }
-        else if (state == DailyTaskItemState.Miss)
-        {
-            // Miss and Complete hide the first two reward slots only, so a card needs at least two
-            // image slots.
-            missObj.SetActive(true);
-            completeObj.SetActive(false);
-            imageArray[0].transform.parent.gameObject.SetActive(false);
-
-            imageArray[1].transform.parent.gameObject.SetActive(false);
-        }
-        else if (state == DailyTaskItemState.Complete)
-        {
-            missObj.SetActive(false);
-            completeObj.SetActive(true);
-            // Only a tile of the same day that was not Complete yet grants its props.
-            if (day == id && currentState != DailyTaskItemState.Complete)
-            {
-                for (int i = 0; i < length; i++)
-                {
-                    PlayerData.Instance.AddPropNum(PropTypeData.Instance.GetPropType(typeArray[i]), countArray[i]);
-                }
-            }
-            imageArray[0].transform.parent.gameObject.SetActive(false);
-
-            imageArray[1].transform.parent.gameObject.SetActive(false);
+            case DailyTaskItemState.Normal:
+                // Sprite index order is 0 Current, 1 Complete, 2 Miss, 3 Normal, so each array
+                // needs at least four entries.
+                bgImage.sprite = bgSprites[3];
+                iconTargetImage.sprite = iconSprites[3];
+                iconTargetImage.gameObject.SetActive(true);
+                describeText.gameObject.SetActive(true);
+                completeImage.gameObject.SetActive(false);
+                break;
+            case DailyTaskItemState.Current:
+                // The day text is set to white only for Current and is never reset in the other
+                // states, so a reused tile keeps that colour.
+                dayText.color = new Color(255f / 255f, 254f / 255f, 254f / 255f, 255f / 255f);
+                bgImage.sprite = bgSprites[0];
+                describeText.gameObject.SetActive(false);
+                iconTargetImage.sprite = iconSprites[0];
+                particle.gameObject.SetActive(true);
+                iconTargetImage.gameObject.SetActive(true);
+                describeText.gameObject.SetActive(false);
+                completeImage.gameObject.SetActive(false);
+                break;
+            case DailyTaskItemState.Miss:
+                bgImage.sprite = bgSprites[2];
+                iconTargetImage.sprite = iconSprites[2];
+                iconTargetImage.gameObject.SetActive(false);
+                describeText.gameObject.SetActive(true);
+                completeImage.gameObject.SetActive(false);
+                break;
+            case DailyTaskItemState.Complete:
+                bgImage.sprite = bgSprites[1];
+                iconTargetImage.gameObject.SetActive(false);
+                describeText.gameObject.SetActive(false);
+                completeImage.gameObject.SetActive(true);
+                break;
         }
     }
 }
