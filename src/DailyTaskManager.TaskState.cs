@@ -12,7 +12,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     public void Init()
     {
         // The begin time is reset to now every time Init runs.
-        PlayerData.Instance.SetTaskStartTime(DateTimeNew.Now.AddDays(0));
+        PlayerData.Instance.SetTaskStartTime(DateTime.Now.AddDays(0));
         currentDays = PlayerData.Instance.GetCurrentDays();
         EventData.OnEventDataUpdate += UpdateTask;
     }
@@ -29,7 +29,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
             DateTime taskFinishTimeNewDay = PlayerData.Instance.GetTaskFinishTime();
             // The finish time is cut down to its date and moved one day on, so only a moment after
             // the midnight that ends that day counts as a new day.
-            if (DateTimeNew.Now > new DateTime(taskFinishTimeNewDay.Year, taskFinishTimeNewDay.Month, taskFinishTimeNewDay.Day).AddDays(1))
+            if (DateTime.Now > new DateTime(taskFinishTimeNewDay.Year, taskFinishTimeNewDay.Month, taskFinishTimeNewDay.Day).AddDays(1))
             {
                 GetFinishRewardOnClick();
             }
@@ -43,7 +43,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     {
         Debug.Log("任务已完成");
         currentTaskState = DailyTaskState.Complete;
-        PlayerData.Instance.SetTaskFinishTime(DateTimeNew.Now);
+        PlayerData.Instance.SetTaskFinishTime(DateTime.Now);
         PlayerData.Instance.SetTaskState(DailyTaskState.Complete);
         //通知界面任务完成
         if (TaskStateChangeEvent != null)
@@ -92,7 +92,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     public void TaskMiss()
     {
         // If the start time is later than two days ago, only one day was missed; otherwise two.
-        DateTime dataMiss = DateTimeNew.Now.AddDays(-2);
+        DateTime dataMiss = DateTime.Now.AddDays(-2);
         if (dataMiss < PlayerData.Instance.GetTaskStartTime())
         {
             currentTaskState = DailyTaskState.MissOne;
