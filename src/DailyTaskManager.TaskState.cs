@@ -26,10 +26,10 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
         // finished.
         if (currentTaskState == DailyTaskState.Complete)
         {
-            DateTime taskFinishTimeNewDay = PlayerData.Instance.GetTaskFinishTime();
+            DateTime taskFinishTime = PlayerData.Instance.GetTaskFinishTime();
             // The finish time is cut down to its date and moved one day on, so only a moment after
             // the midnight that ends that day counts as a new day.
-            if (DateTime.Now > new DateTime(taskFinishTimeNewDay.Year, taskFinishTimeNewDay.Month, taskFinishTimeNewDay.Day).AddDays(1))
+            if (DateTime.Now > new DateTime(taskFinishTime.Year, taskFinishTime.Month, taskFinishTime.Day).AddDays(1))
             {
                 GetFinishRewardOnClick();
             }
@@ -58,9 +58,9 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     {
         int propId = TaskPoolData.Instance.GetItemId(CurrentTaskId);
         int count = TaskPoolData.Instance.GetItemCount(CurrentTaskId);
-        List<RewardData> dataList1 = new List<RewardData>()
+        List<RewardData> rewardList = new List<RewardData>()
         { new RewardData(propId,count,RewardAnimationType.OfflineRevenue)};
-        UIManager.Instance.ShowPanel(PanelType.GiftPanel, null, () => { GiftPanel.Instance.ShowReward(dataList1); });
+        UIManager.Instance.ShowPanel(PanelType.GiftPanel, null, () => { GiftPanel.Instance.ShowReward(rewardList); });
 
         //领取完成任务后 通知服务器 更新任务状态
         int day = PlayerData.Instance.GetCurrentDays();
@@ -92,8 +92,8 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     public void TaskMiss()
     {
         // If the start time is later than two days ago, only one day was missed; otherwise two.
-        DateTime dataMiss = DateTime.Now.AddDays(-2);
-        if (dataMiss < PlayerData.Instance.GetTaskStartTime())
+        DateTime missDate = DateTime.Now.AddDays(-2);
+        if (missDate < PlayerData.Instance.GetTaskStartTime())
         {
             currentTaskState = DailyTaskState.MissOne;
             PlayerData.Instance.SetTaskState(DailyTaskState.MissOne);

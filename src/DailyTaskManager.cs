@@ -18,20 +18,20 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
 
     public DailyTaskState currentTaskState = DailyTaskState.Running;
 
-    public delegate void TaskStateChangeHander(DailyTaskState state);
+    public delegate void TaskStateChangeHandler(DailyTaskState state);
 
-    public event TaskStateChangeHander TaskStateChangeEvent;
+    public event TaskStateChangeHandler TaskStateChangeEvent;
     public int CurrentTaskId
     {
         get
         {
-            return curentTaskId;
+            return currentTaskId;
         }
     }
 
-    public delegate void CountDownHander(int hour,int minute,int second);
+    public delegate void CountDownHandler(int hour,int minute,int second);
 
-    public event CountDownHander CountDownEvent;
+    public event CountDownHandler CountDownEvent;
 
 
     private const int signTotalDays = 30;
@@ -39,7 +39,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     public int currentDays;
     private TaskType currentTaskType;
     private int currentTaskTargetAmount;
-    private int curentTaskId;
+    private int currentTaskId;
     private string lastDate;
 
     private List<int> currentTaskIds = new List<int>();
@@ -48,7 +48,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     /// Counts down to local midnight, raising CountDownEvent every frame, then calls CreateTask to
     /// start the next day.
     /// </summary>
-    private IEnumerator IEnumerator()
+    private IEnumerator CountDownToNextDay()
     {
         // Seconds left today, e.g. 22:30:15 gives 86400 - 79200 - 1800 - 15 = 5385.
         float leftTotalTime = 24 * 60 * 60 - DateTime.Now.Hour * 3600 - DateTime.Now.Minute * 60 - DateTime.Now.Second;
@@ -114,17 +114,17 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
 
         // Today's task is the slot of currentDays counted from the window's first day; days
         // outside the window index out of range.
-        curentTaskId = currentTaskIds[currentDays - currentSixDays[0]];
+        currentTaskId = currentTaskIds[currentDays - currentSixDays[0]];
 
-        currentTaskType = TaskPoolData.Instance.GetTaskType(curentTaskId);
+        currentTaskType = TaskPoolData.Instance.GetTaskType(currentTaskId);
 
-        currentTaskTargetAmount = TaskPoolData.Instance.GetTargetCount(curentTaskId);
+        currentTaskTargetAmount = TaskPoolData.Instance.GetTargetCount(currentTaskId);
 
         PlayerData.Instance.SaveData();
 
         // Started by name so the coroutine can be found by that name; each call starts another
         // countdown alongside any still running.
-        StartCoroutine("IEnumerator");
+        StartCoroutine("CountDownToNextDay");
     }
 
     public void ResetToFirstDay()
@@ -452,16 +452,16 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
         UIManager.Instance.HidePanel(PanelType.DailyTaskPanel);
         ResetToFirstDay();
 
-        curentTaskId = currentTaskIds[currentDays - currentSixDays[0]];
+        currentTaskId = currentTaskIds[currentDays - currentSixDays[0]];
 
-        currentTaskType = TaskPoolData.Instance.GetTaskType(curentTaskId);
+        currentTaskType = TaskPoolData.Instance.GetTaskType(currentTaskId);
 
-        currentTaskTargetAmount = TaskPoolData.Instance.GetTargetCount(curentTaskId);
+        currentTaskTargetAmount = TaskPoolData.Instance.GetTargetCount(currentTaskId);
 
         PlayerData.Instance.SaveData();
 
-        StopCoroutine("IEnumerator");
-        StartCoroutine("IEnumerator");
+        StopCoroutine("CountDownToNextDay");
+        StartCoroutine("CountDownToNextDay");
     }
 
     /// <summary>
@@ -506,7 +506,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     {
         List<int> oldCurrentTaskIds = PlayerData.Instance.GetCurrentSixTaskId();
 
-        Dictionary<int,float> taskIdsWightDic= new Dictionary<int, float>();
+        Dictionary<int,float> taskIdsWeightDic= new Dictionary<int, float>();
         int n;
         if (oldCurrentTaskIds== null)
         {
@@ -520,18 +520,18 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
         float w = 1 / (float)(taskIdCount - n);
         for(int i = 1; i <=taskIdCount; i++)
         {
-            taskIdsWightDic.Add(i, w);
+            taskIdsWeightDic.Add(i, w);
             for (int j=0;j< n; j++)
             {
                 if(oldCurrentTaskIds[j]== i)
                 {
                     // Removing once is enough; a duplicate stored id makes Remove a no-op the
                     // second time.
-                    taskIdsWightDic.Remove(i);
+                    taskIdsWeightDic.Remove(i);
                 }
             }
         }
-        List<int> taskIds=ProbabilityTool.Instance.GetRandArray(taskIdsWightDic,num);
+        List<int> taskIds=ProbabilityTool.Instance.GetRandArray(taskIdsWeightDic,num);
 
         return taskIds;
     }
