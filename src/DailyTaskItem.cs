@@ -12,7 +12,7 @@ public partial class DailyTaskItem : MonoBehaviour
     /// <summary>
     /// 比如 完成图片bg
     /// </summary>
-    public UnityEngine.Sprite[] bgSprites;
+    public Sprite[] bgSprites;
     /// <summary>
     /// 任务目标图片
     /// </summary>
@@ -20,7 +20,7 @@ public partial class DailyTaskItem : MonoBehaviour
     /// <summary>
     /// 比如完成默认图片
     /// </summary>
-    public UnityEngine.Sprite[] iconSprites;
+    public Sprite[] iconSprites;
     /// <summary>
     /// 任务完成图标
     /// </summary>
@@ -28,7 +28,7 @@ public partial class DailyTaskItem : MonoBehaviour
     /// <summary>
     /// 比如完成图片
     /// </summary>
-    public UnityEngine.Sprite[] completeSprites;
+    public Sprite[] completeSprites;
     /// <summary>
     /// 特效
     /// </summary>
@@ -74,7 +74,7 @@ public partial class DailyTaskItem : MonoBehaviour
         }
         // Shows the day within its 15-day stage, e.g. day 17 gives 17 - 1*15 = 2, and day 15 stays
         // 15.
-        dayText.text = "第" + (day - (int)((day - 1) / 15) * 15) + "天";
+        dayText.text = "第" + (day - (day - 1) / 15 * 15) + "天";
         switch (currentState)
         {
             case DailyTaskItemState.Normal:

@@ -12,7 +12,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     public void Init()
     {
         // The begin time is reset to now every time Init runs.
-        PlayerData.Instance.SetTaskStartTime(DateTime.Now.AddDays(0));
+        PlayerData.Instance.SetTaskStartTime(DateTime.Now);
         currentDays = PlayerData.Instance.GetCurrentDays();
         EventData.OnEventDataUpdate += UpdateTask;
     }
@@ -66,7 +66,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
         int day = PlayerData.Instance.GetCurrentDays();
         // Day 30 is the ceiling. On day 30 the reward is still given, but currentDays is not
         // advanced.
-        if (day < 30)
+        if (day < signTotalDays)
         {
             currentDays++;
 

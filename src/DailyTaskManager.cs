@@ -531,8 +531,6 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
                 }
             }
         }
-        List<int> taskIds=ProbabilityTool.Instance.GetRandArray(taskIdsWeightDic,num);
-
-        return taskIds;
+        return ProbabilityTool.Instance.GetRandArray(taskIdsWeightDic,num);
     }
 }

@@ -159,10 +159,7 @@ public class DailyTaskPanel : PanelBase
     /// <param name="second"></param>
     private void CountDown(int hour, int minute, int second)
     {
-        string hourStr = hour.ToString();
-        string minuteStr = minute.ToString().PadLeft(2, '0');
-        string secondStr = second.ToString().PadLeft(2, '0');
-        taskLeftTimeText.text = "下一个任务" + hourStr+"小时";
+        taskLeftTimeText.text = "下一个任务" + hour + "小时";
     }
     /// <summary>
     /// 任务状态改变 主动调用
