@@ -311,7 +311,7 @@ public partial class DailyTaskManager : SingletonMonoBehaviour<DailyTaskManager>
     }
 
     /// <summary>
-    /// Same as UpdateNextDay for a gap of more than 2 days, moving two days and allowing up to two
+    /// Same as UpdateNextDay for a gap of two calendar days, moving two days and allowing up to two
     /// make-ups.
     /// </summary>
     private void UpdateNextTwoDay()
